@@ -46,11 +46,13 @@ public class JobTests : IDisposable
             key.SetValue("DisplayIcon", gameExe);
     }
 
-    void EnterLicence(string code)
+    // Opens the window and enters the code it shows: the main page.
+    void OpenMainPage()
     {
-        using (var dialogs = new Dialogs { [Success] = "OK", [Error] = "OK" })
+        form = Ui.Open();
+        using (new Dialogs { [Success] = "OK", [Error] = "OK" })
         {
-            Get<TextBox>("txtLicense").Text = code;
+            Get<TextBox>("txtLicense").Text = "PersianGames";
             Get<Button>("btnVerifyLicense").PerformClick();
         }
     }
@@ -58,8 +60,7 @@ public class JobTests : IDisposable
     // Installs into the detected game folder and answers the completion question; returns the captions seen.
     System.Collections.Generic.List<string> Install(string answer)
     {
-        form = Ui.Open();
-        EnterLicence("PersianGames");
+        OpenMainPage();
         using (var dialogs = new Dialogs { [Done] = answer, [Error] = "OK" })
         {
             Get<Button>("btnInstall").PerformClick();
@@ -124,8 +125,7 @@ public class JobTests : IDisposable
     [Fact]
     public void Browse_FolderWithTheGameBecomesThePath_OtherFolderIsInvalid()
     {
-        form = Ui.Open();
-        EnterLicence("PersianGames");
+        OpenMainPage();
         using (var dialogs = new Dialogs { [Browse] = "OK", [Error] = "OK" })
         {
             typeof(Form1).GetField("detectedPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, game);
@@ -160,8 +160,7 @@ public class JobTests : IDisposable
     [Fact]
     public void Install_WithoutPath_ShowsTheErrorAndStays()
     {
-        form = Ui.Open();
-        EnterLicence("PersianGames");
+        OpenMainPage();
         using (var dialogs = new Dialogs { [Error] = "OK" })
         {
             Get<Button>("btnInstall").PerformClick();
@@ -204,8 +203,7 @@ public class JobTests : IDisposable
     [Fact]
     public void Cancel_WhenIdle_ClosesTheWindow()
     {
-        form = Ui.Open();
-        EnterLicence("PersianGames");
+        OpenMainPage();
         Get<Button>("btnCancel").PerformClick();
         Assert.True(form.IsDisposed);
     }
