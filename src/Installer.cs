@@ -432,19 +432,19 @@ namespace DyingLightPersianInstaller
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "✨ فارسی‌ساز Dying Light 1 ✨";
-            this.BackColor = Color.FromArgb(10, 5, 20);
+            this.BackColor = this.neonDark;
             this.ForeColor = Color.FromArgb(220, 220, 255);
 
             pnlLicense = new Panel();
             pnlLicense.Location = new Point(0, 0);
             pnlLicense.Size = new Size(520, 450);
-            pnlLicense.BackColor = Color.FromArgb(10, 5, 20);
+            pnlLicense.BackColor = this.neonDark;
 
             lblLicenseTitle = new Label();
             lblLicenseTitle.Location = new Point(50, 50);
             lblLicenseTitle.Size = new Size(420, 50);
             lblLicenseTitle.Font = new Font("Segoe UI", 20, FontStyle.Bold);
-            lblLicenseTitle.ForeColor = Color.FromArgb(155, 0, 255);
+            lblLicenseTitle.ForeColor = this.neonPurple;
             lblLicenseTitle.Text = "🔐 ورود لایسنس";
             lblLicenseTitle.TextAlign = ContentAlignment.MiddleCenter;
 
@@ -462,7 +462,7 @@ namespace DyingLightPersianInstaller
             txtLicense.Font = new Font("Segoe UI", 14, FontStyle.Bold);
             txtLicense.TextAlign = HorizontalAlignment.Center;
             txtLicense.BackColor = Color.FromArgb(20, 10, 40);
-            txtLicense.ForeColor = Color.FromArgb(0, 150, 255);
+            txtLicense.ForeColor = this.neonBlue;
             txtLicense.BorderStyle = BorderStyle.FixedSingle;
             txtLicense.KeyPress += new KeyPressEventHandler(txtLicense_KeyPress);
 
@@ -470,7 +470,7 @@ namespace DyingLightPersianInstaller
             btnVerifyLicense.Location = new Point(135, 270);
             btnVerifyLicense.Size = new Size(250, 45);
             btnVerifyLicense.Font = new Font("Segoe UI", 12, FontStyle.Bold);
-            btnVerifyLicense.BackColor = Color.FromArgb(155, 0, 255);
+            btnVerifyLicense.BackColor = this.neonPurple;
             btnVerifyLicense.ForeColor = Color.White;
             btnVerifyLicense.Text = "⚡ تأیید لایسنس ⚡";
             btnVerifyLicense.FlatStyle = FlatStyle.Flat;
@@ -487,13 +487,13 @@ namespace DyingLightPersianInstaller
             pnlMain.Location = new Point(0, 0);
             pnlMain.Size = new Size(520, 450);
             pnlMain.Visible = false;
-            pnlMain.BackColor = Color.FromArgb(10, 5, 20);
+            pnlMain.BackColor = this.neonDark;
 
             lblTitle = new Label();
             lblTitle.Location = new Point(30, 20);
             lblTitle.Size = new Size(460, 60);
             lblTitle.Font = new Font("Segoe UI", 22, FontStyle.Bold);
-            lblTitle.ForeColor = Color.FromArgb(155, 0, 255);
+            lblTitle.ForeColor = this.neonPurple;
             lblTitle.Text = "✨ فارسی‌ساز Dying Light 1 ✨";
             lblTitle.TextAlign = ContentAlignment.MiddleCenter;
 
@@ -511,7 +511,7 @@ namespace DyingLightPersianInstaller
             lblStatus.Font = new Font("Segoe UI", 11);
             lblStatus.Text = "🔄 در حال جستجوی بازی...";
             lblStatus.TextAlign = ContentAlignment.MiddleCenter;
-            lblStatus.ForeColor = Color.FromArgb(0, 150, 255);
+            lblStatus.ForeColor = this.neonBlue;
 
             txtInstallPath = new TextBox();
             txtInstallPath.Location = new Point(50, 180);
@@ -527,7 +527,7 @@ namespace DyingLightPersianInstaller
             btnBrowse.Size = new Size(50, 34);
             btnBrowse.Font = new Font("Segoe UI", 12, FontStyle.Bold);
             btnBrowse.Text = "📁";
-            btnBrowse.BackColor = Color.FromArgb(0, 150, 255);
+            btnBrowse.BackColor = this.neonBlue;
             btnBrowse.ForeColor = Color.White;
             btnBrowse.FlatStyle = FlatStyle.Flat;
             btnBrowse.FlatAppearance.BorderSize = 0;
@@ -538,7 +538,7 @@ namespace DyingLightPersianInstaller
             btnInstall.Location = new Point(110, 240);
             btnInstall.Size = new Size(300, 50);
             btnInstall.Font = new Font("Segoe UI", 14, FontStyle.Bold);
-            btnInstall.BackColor = Color.FromArgb(155, 0, 255);
+            btnInstall.BackColor = this.neonPurple;
             btnInstall.ForeColor = Color.White;
             btnInstall.Text = "🚀 شروع نصب فارسی‌ساز 🚀";
             btnInstall.FlatStyle = FlatStyle.Flat;
@@ -555,7 +555,7 @@ namespace DyingLightPersianInstaller
             btnCancel.Text = "✖ انصراف";
             btnCancel.FlatStyle = FlatStyle.Flat;
             btnCancel.FlatAppearance.BorderSize = 1;
-            btnCancel.FlatAppearance.BorderColor = Color.FromArgb(155, 0, 255);
+            btnCancel.FlatAppearance.BorderColor = this.neonPurple;
             btnCancel.Cursor = Cursors.Hand;
             btnCancel.Click += new EventHandler(btnCancel_Click);
 
@@ -571,13 +571,13 @@ namespace DyingLightPersianInstaller
             pnlProgress.Location = new Point(0, 0);
             pnlProgress.Size = new Size(520, 450);
             pnlProgress.Visible = false;
-            pnlProgress.BackColor = Color.FromArgb(10, 5, 20);
+            pnlProgress.BackColor = this.neonDark;
 
             lblProgressTitle = new Label();
             lblProgressTitle.Location = new Point(30, 50);
             lblProgressTitle.Size = new Size(460, 50);
             lblProgressTitle.Font = new Font("Segoe UI", 20, FontStyle.Bold);
-            lblProgressTitle.ForeColor = Color.FromArgb(0, 150, 255);
+            lblProgressTitle.ForeColor = this.neonBlue;
             lblProgressTitle.Text = "⚡ در حال نصب... ⚡";
             lblProgressTitle.TextAlign = ContentAlignment.MiddleCenter;
 
@@ -594,7 +594,7 @@ namespace DyingLightPersianInstaller
             progressBar1.Size = new Size(420, 35);
             progressBar1.Style = ProgressBarStyle.Continuous;
             progressBar1.Value = 0;
-            progressBar1.ForeColor = Color.FromArgb(155, 0, 255);
+            progressBar1.ForeColor = this.neonPurple;
             progressBar1.BackColor = Color.FromArgb(20, 10, 40);
 
             pnlProgress.Controls.Add(lblProgressTitle);
