@@ -408,7 +408,7 @@ namespace DyingLightPersianInstaller
 
         private void txtLicense_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 btnVerifyLicense_Click(sender, e);
             }
